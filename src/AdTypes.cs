@@ -1,0 +1,7 @@
+// Kinds of advertisement that AdsManager.ShowAds can show
+public enum AdTypes
+{
+    NetworkAd,
+    CrossPromo,
+    Both
+}

@@ -1,0 +1,4 @@
+// Game modes the user can be in
+public enum GameMode
+{
+}

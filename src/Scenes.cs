@@ -1,0 +1,5 @@
+// Scenes of the game
+public enum Scenes
+{
+    GamePlay
+}

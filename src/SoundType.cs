@@ -1,0 +1,6 @@
+// Sounds that GDK_SFXController plays
+public enum SoundType
+{
+    ButtonPressed,
+    VirtualItemPurchased
+}
