@@ -118,9 +118,9 @@ public class AdsManager
                 // Post-increment compares the old value. From 1, calls with 1 to 5 just raise it,
                 // and the call that sees 6 leaves it at 7, which is then reset to 1. Progress is
                 // saved only on that reset.
-                if (SaveData.Instance.RavenAdsCounter++ > 5)
+                if (SaveData.Instance.RavenAdsConditionalCounter++ > 5)
                 {
-                    SaveData.Instance.RavenAdsCounter = 1;
+                    SaveData.Instance.RavenAdsConditionalCounter = 1;
                     GDK_SaveLoad.SaveProgress();
                 }
             }
@@ -161,9 +161,8 @@ public class AdsManager
                     ShowAdvertisement(sequenceID, SceneName);
 
 
-                // This shares RavenAdsCounter with the conditional path. From 1 the pattern is: 1
-                // gives network, 2 gives house, 3 gives network and resets to 1, so two of every
-                // three calls are network.
+                // From 1 the pattern is: 1 gives network, 2 gives house, 3 gives network and resets
+                // to 1, so two of every three calls are network.
                 if (SaveData.Instance.RavenAdsCounter++ > 2)
                 {
                     SaveData.Instance.RavenAdsCounter = 1;

@@ -76,8 +76,10 @@ public class RB_AIManager : MonoBehaviour {
     void RewardedVideoCompleted()
     {
         Debug.Log("Rewarded video call back Received. You can give your rewards here !");
+        SaveData.Instance.Coins += Reward;
         Reward = Reward * 2;
         RewardCoins.text = Reward.ToString();
+        GDK_SaveLoad.SaveProgress();
     }
 
     //Start Match Event;
