@@ -9,7 +9,7 @@ public class RB_Player : RB_Collision {
     private float X;
     private const float startAngle = 360f;
     // Use this for initialization
-    void Start () {
+    void OnEnable () {
         m_Camera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Camera>();
         m_Transform = transform;
         m_Rigidbody = GetComponent<Rigidbody>();

@@ -85,7 +85,8 @@ public class MatchTests
     [Fact]
     public void DraggingSteersThePlayerTop()
     {
-        Play.New();
+        Play.New(500);
+        Play.Run("tap TopPrice#2", "wait 0.1", "tap TopButton#1");
         Play.StartMatch();
         RB_Player player = Play.Find<RB_Player>();
         Play.Run("drag 10 10", "wait 0.1");
