@@ -10,10 +10,9 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public float mass = 1f;
 
-        // Unity's default force mode: a force over one fixed step
-        public void AddForce(Vector3 force) { velocity += force * (Time.fixedDeltaTime / mass); }
+        // Unity's default force mode, on a unit mass: a force over one fixed step
+        public void AddForce(Vector3 force) { velocity += force * Time.fixedDeltaTime; }
     }
 
     public class Collider : Component
