@@ -80,6 +80,11 @@ public static class Game
         }
     }
 
+    static IEnumerable<KeyValuePair<string, T>> Shown<T>() where T : Component
+    {
+        return Named(Object.FindObjectsOfType<T>(true)).Where(c => c.Value.gameObject.activeInHierarchy);
+    }
+
     static bool InPrefab(Transform t)
     {
         return t != null && (t == prefabs || InPrefab(t.parent));
@@ -87,11 +92,11 @@ public static class Game
 
     static void Show()
     {
-        foreach (KeyValuePair<string, Text> t in Named(Object.FindObjectsOfType<Text>(true)).Where(t => t.Value.gameObject.activeInHierarchy))
+        foreach (KeyValuePair<string, Text> t in Shown<Text>())
         {
             Console.WriteLine("text " + t.Key + ": " + t.Value.text);
         }
-        foreach (KeyValuePair<string, Button> b in Named(Object.FindObjectsOfType<Button>(true)).Where(b => b.Value.gameObject.activeInHierarchy))
+        foreach (KeyValuePair<string, Button> b in Shown<Button>())
         {
             Console.WriteLine("button " + b.Key + (b.Value.interactable ? "" : " (off)"));
         }
@@ -103,9 +108,7 @@ public static class Game
 
     static void Tap(string name)
     {
-        Button button = Named(Object.FindObjectsOfType<Button>(true))
-            .Where(b => b.Value.gameObject.activeInHierarchy && string.Equals(b.Key, name, StringComparison.OrdinalIgnoreCase))
-            .Select(b => b.Value).FirstOrDefault();
+        Button button = Shown<Button>().Where(b => string.Equals(b.Key, name, StringComparison.OrdinalIgnoreCase)).Select(b => b.Value).FirstOrDefault();
         if (button == null) throw new ArgumentException("no button " + name + " is shown");
         if (!button.interactable) throw new ArgumentException("button " + name + " is off");
         button.onClick.Invoke();
