@@ -58,7 +58,7 @@ public class ExplosionManager : MonoBehaviour {
     }
 
     void OnTriggerEnter(Collider collision) {
-        if (collision.gameObject.CompareTag("RB")) {
+        if (collision.gameObject.CompareTag("RB") && !Exploded) {
             CollidedTops.Add(collision.gameObject);
             Invoke("Explode", 1f);
         }

@@ -145,7 +145,7 @@ public class RB_AIManager : MonoBehaviour {
         for (int i = 0; i < AICount; i++) {
             GameObject obj = Instantiate(AIPrefabs[i], AISpawns[i].position, AISpawns[i].rotation);
             obj.name = ShuffledNames[i];
-            LogText.text = "<color=red>" + obj.name + "</color> JOINED (" + i + "/" + AICount + ")";
+            LogText.text = "<color=red>" + obj.name + "</color> JOINED (" + (i + 1) + "/" + AICount + ")";
             float randWait = Random.Range(0.2f, 0.5f);
             yield return new WaitForSeconds(randWait);
         }

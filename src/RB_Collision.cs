@@ -34,7 +34,7 @@ public class RB_Collision : MonoBehaviour {
             Invoke("ResumeAutoMove", 0.4f);
 		}
 
-		if (collision.gameObject.CompareTag("Out")) { //Collistion with edge;
+		if (collision.gameObject.CompareTag("Out") && !isDead) { //Collistion with edge;
             if (SaveData.Instance.Vibration)
             {
                 Handheld.Vibrate();
@@ -57,6 +57,7 @@ public class RB_Collision : MonoBehaviour {
 
 				}
 			}
+			isDead = true;
 			Destroy(gameObject, 0.2f);
 		}
 	}

@@ -53,7 +53,7 @@ public class MatchTests
     {
         Play.New();
         Assert.Contains("text CountDown: 3", Play.Run("tap Play", "show"));
-        Assert.Contains("JOINED (0/3)", Play.Run("wait 1", "show"));
+        Assert.Contains("JOINED (1/3)", Play.Run("wait 1", "show"));
         Assert.Contains("text CountDown: 1", Play.Run("wait 1", "show"));
         string shown = Play.Run("wait 1", "show");
         Assert.Contains("text CountDown: GO", shown);
@@ -132,7 +132,7 @@ public class EndOfMatchTests
         Play.New();
         Play.StartMatch();
         RB_AI[] ais = Play.AIs;
-        string printed = KnockOut(ais[0], false) + KnockOut(ais[1]) + KnockOut(ais[2]) + Play.Run("show");
+        string printed = KnockOut(ais[0], false) + KnockOut(ais[1]) + KnockOut(ais[2]) + Play.Run("out " + ais[2].name, "show");
         Assert.Contains("EasyMonetizer.ShowInterstitialAd(1)", printed);
         Assert.Contains("text KillsFinal: KILLS : 2", printed);
         Assert.Contains("text RewardCoins: 260", printed);
@@ -150,7 +150,7 @@ public class EndOfMatchTests
         Play.StartMatch();
         RB_AI[] ais = Play.AIs;
         KnockOut(ais[1]);
-        string shown = Play.Run("hit YOU " + ais[0].name, "out YOU", "show");
+        string shown = Play.Run("hit YOU " + ais[0].name, "out YOU", "out YOU", "show");
         Assert.Contains("text GameLoose: YOU WERE KNOCKED OUT BY <color=red>" + ais[0].name + "</color>", shown);
         Assert.Contains("text RewardCoins: 30", shown);
         Assert.Contains("button DoubleCoins", shown);
@@ -211,8 +211,13 @@ public class BombTests
         Assert.False(ai.AutoMove);
         Assert.InRange(velocity.magnitude, 2.5f * ai.minSpeed, 2.5f * ai.maxSpeed);
         Assert.True(velocity.x * ai.transform.forward.x + velocity.z * ai.transform.forward.z < 0f);
+        RB_AI late = Play.AIs[1];
+        Play.Run("blast " + late.name);
         Assert.DoesNotContain("Crosshair", Play.Run("wait 1.5", "show"));
         Assert.Contains("text Crosshair: (+)", Play.Run("wait 4", "show"));
+
+        Assert.Contains("EXPLODED", Play.Run("wait 5.5", "blast " + ai.name, "wait 1.1"));
+        Assert.True(late.AutoMove);
     }
 }
 
