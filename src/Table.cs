@@ -12,7 +12,7 @@ public class TableProperties
 public class Table : MonoBehaviour {
     public TableProperties Property;
     private TableSelector selector;
-    private PlayerSelector selector2;
+    private PlayerSelector playerSelector;
     public bool CanBuy;
     public Text PriceText;
     public Image TableIcon;
@@ -24,7 +24,7 @@ public class Table : MonoBehaviour {
     public void SetProperties(TableProperties prop, int index, TableSelector ts = null, PlayerSelector ps = null)
     {
         selector = ts;
-        selector2 = ps;
+        playerSelector = ps;
         TableIndex = index;
         Property.Image = prop.Image;
         Property.Price = prop.Price;
@@ -48,7 +48,7 @@ public class Table : MonoBehaviour {
             if (SaveData.Instance.CurrentTop == index)
             {
                 HighlightState.SetActive(true);
-                selector2.SetPlayerTop(index);
+                playerSelector.SetPlayerTop(index);
             }
             else
             {
@@ -131,8 +131,8 @@ public class Table : MonoBehaviour {
         }
         else
         {
-            selector2.ResetHighlightTop();
-            selector2.SetPlayerTop(TableIndex);
+            playerSelector.ResetHighlightTop();
+            playerSelector.SetPlayerTop(TableIndex);
             SaveData.Instance.CurrentTop = TableIndex;
         }
         HighlightState.SetActive(true);
@@ -166,7 +166,7 @@ public class Table : MonoBehaviour {
         }
         else
         {
-            selector2.ResetHighlightTop();
+            playerSelector.ResetHighlightTop();
             SaveData.Instance.isTopUnlocked[TableIndex] = true;
         }
         SelectTable();
