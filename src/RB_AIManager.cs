@@ -224,8 +224,7 @@ public class RB_AIManager : MonoBehaviour {
             Time.timeScale = 1f;
             ButtonPressedSFX();
             StartLoadNextScene = true;
-            Fader fader = Fader.Instance;
-            fader.FadeIn(GDKSettings.GetFadeDuration()).LoadLevel(SceneManager.GetActiveScene().name).FadeOut(GDKSettings.GetFadeDuration());
+            Fader.Instance.FadeIn(GDKSettings.GetFadeDuration()).LoadLevel(SceneManager.GetActiveScene().name).FadeOut(GDKSettings.GetFadeDuration());
         }
     }
 
