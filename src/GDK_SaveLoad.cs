@@ -4,7 +4,7 @@ using UnityEngine;
 // Saves SaveData.Instance to a file under Application.persistentDataPath and loads it back
 public static class GDK_SaveLoad
 {
-    private static string SavePath
+    public static string SavePath
     {
         get { return Path.Combine(Application.persistentDataPath, "SaveData.json"); }
     }

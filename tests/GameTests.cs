@@ -19,7 +19,7 @@ public class ShopTests
         Assert.Equal(100, SaveData.Instance.Coins);
         Assert.True(SaveData.Instance.isTopUnlocked[1]);
         Assert.Equal(1, SaveData.Instance.CurrentTop);
-        Assert.Contains("\"CurrentTop\":1", File.ReadAllText(Play.SavePath));
+        Assert.Contains("\"CurrentTop\":1", File.ReadAllText(GDK_SaveLoad.SavePath));
         PlayerSelector shop = Play.Find<PlayerSelector>();
         Assert.True(shop.PlayerPrefabs[1].activeSelf);
 
@@ -138,7 +138,7 @@ public class EndOfMatchTests
         Assert.Contains("text RewardCoins: 260", printed);
         Assert.Contains("text GameWin: YOU WIN", printed);
         Assert.Equal(260, SaveData.Instance.Coins);
-        Assert.Contains("\"Coins\":260", File.ReadAllText(Play.SavePath));
+        Assert.Contains("\"Coins\":260", File.ReadAllText(GDK_SaveLoad.SavePath));
         Play.Run("wait 0.3");
         Assert.Empty(Play.AIs);
     }
@@ -172,7 +172,7 @@ public class EndOfMatchTests
         foreach (RB_AI ai in Play.AIs) KnockOut(ai);
         Assert.Contains("text RewardCoins: 580", Play.Run("tap DoubleCoins", "show"));
         Assert.Equal(580, SaveData.Instance.Coins);
-        Assert.Contains("\"Coins\":580", File.ReadAllText(Play.SavePath));
+        Assert.Contains("\"Coins\":580", File.ReadAllText(GDK_SaveLoad.SavePath));
     }
 
     [Fact]

@@ -16,12 +16,10 @@ static class Play
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "program-tests"));
     }
 
-    public static string SavePath { get { return Path.Combine(Application.persistentDataPath, "SaveData.json"); } }
-
     // A new game with no save file and these coins
     public static void New(int coins = 0)
     {
-        File.Delete(SavePath);
+        File.Delete(GDK_SaveLoad.SavePath);
         GameManager.Instance.InitializeGame();
         SaveData.Instance = new SaveData { Coins = coins };
         GameManager.Instance.CurrentGameState = GameState.None;

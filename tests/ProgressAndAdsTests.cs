@@ -18,7 +18,7 @@ public class ProgressTests
         Assert.True(SaveData.Instance.RemoveAds);
         Assert.Equal(new[] { true }, SaveData.Instance.isTopUnlocked);
 
-        File.Delete(Play.SavePath);
+        File.Delete(GDK_SaveLoad.SavePath);
         SaveData defaults = new SaveData();
         SaveData.Instance = defaults;
         GDK_SaveLoad.LoadProgress();
@@ -88,7 +88,7 @@ public class AdsManagerTests
         Assert.Contains("ShowHeyzapInterstitialAd", Play.Capture(() => AdsManager.ShowBothAdvertisements(1, "GamePlay")));
         Assert.Contains("ShowInterstitialAd(1)", Play.Capture(() => AdsManager.ShowBothAdvertisements(1, "GamePlay")));
         Assert.Equal(1, SaveData.Instance.RavenAdsCounter);
-        Assert.Contains("\"RavenAdsCounter\":1", File.ReadAllText(Play.SavePath));
+        Assert.Contains("\"RavenAdsCounter\":1", File.ReadAllText(GDK_SaveLoad.SavePath));
     }
 
     [Fact]
